@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CBMessages : MonoBehaviour
+{
+	void Start ()
+    {
+	}
+
+    public void showInterstitial()
+    {
+    }
+}
