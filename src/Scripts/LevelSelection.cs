@@ -139,6 +139,7 @@ public class LevelSelection : MonoBehaviour
         MyCam.transform.position = pos;
 
         Invoke("AutoObjective", 2);
+        InvokeRepeating("showfreegift", 1, 1);
 
         GGManager.showAD(8);
         GGManager.showBanner(false);

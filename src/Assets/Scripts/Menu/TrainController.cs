@@ -45,6 +45,7 @@ public class TrainController: MonoBehaviour
 	public int StationsReached;
 	public TrainSelfControll Scon;
 	public CamManager CManager;
+	public AccelLiver AccelLiver;
 	public GameObject PausePanel;
 	public Gamestate State;
 	public  FailType failTyepe; 

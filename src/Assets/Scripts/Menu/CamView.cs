@@ -1,0 +1,8 @@
+public enum CamView
+{
+	EndCam,
+	FreeOrbit,
+	DriveView,
+	SideView,
+	TopView
+}

@@ -1,0 +1,6 @@
+public enum FailType
+{
+	TimeOut,
+	Crashed,
+	WrongStation
+}

@@ -1,0 +1,6 @@
+public enum Gamestate
+{
+	Active,
+	Paused,
+	LevelCompleted
+}
