@@ -11,7 +11,7 @@ public static class Program
 		PlayerPrefs.SetInt("SelTrain", 1);
 		Host.Load("LevelSelection");
 		Host.Run(2.5f);
-		Object.FindObjectOfType<LevelSelection>().GotoLevl(1);
+		((LevelSelection)Object.FindObjectsOfType(typeof(LevelSelection))[0]).GotoLevl(1);
 		Host.RunUntil(() => Application.loadedLevelName == "Level1", 10);
 		TrainController train = TrainController.instance;
 		for (int step = 0; step < 600 && Application.loadedLevelName == "Level1"; step++)

@@ -43,7 +43,7 @@ namespace UnityEngine
 
 		static GameObject Copy(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
-			GameObject g = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeSelf = src.activeSelf };
+			GameObject g = new GameObject(src.name) { tag = src.tag, activeSelf = src.activeSelf };
 			map[src] = g;
 			map[src.transform] = g.transform;
 			if (parent) g.transform.SetParent(parent, false);
@@ -92,15 +92,12 @@ namespace UnityEngine
 			return result;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectsOfType(typeof(T)).FirstOrDefault(); }
-
 		public override string ToString() { return name; }
 	}
 
 	public sealed class GameObject : Object
 	{
 		public string tag = "Untagged";
-		public int layer;
 		internal bool kept;
 		internal List<Component> components = new List<Component>();
 		public Transform transform { get; private set; }
@@ -148,7 +145,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return GetComponents<T>().FirstOrDefault(); }
 		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
@@ -169,7 +165,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName) { Host.Send(new[] { this }, methodName, null, true); }
 		public void SendMessage(string methodName, object value) { Host.Send(new[] { this }, methodName, new[] { value }, true); }
 		public void BroadcastMessage(string methodName) { Host.Send(Tree(), methodName, null, true); }
-		public void BroadcastMessage(string methodName, object value) { Host.Send(Tree(), methodName, new[] { value }, true); }
 
 		public static GameObject Find(string name) { return Host.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy); }
 		public static GameObject FindWithTag(string tag) { return Host.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
@@ -185,9 +180,6 @@ namespace UnityEngine
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-		public void BroadcastMessage(string methodName) { gameObject.BroadcastMessage(methodName); }
 	}
 
 	public class Behaviour : Component
@@ -219,10 +211,6 @@ namespace UnityEngine
 			Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
 		}
 
-		public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Host.invokes.Any(i => i.owner == this && i.method == methodName); }
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			Coroutine c = new Coroutine { owner = this, routine = routine };
@@ -230,8 +218,6 @@ namespace UnityEngine
 			Host.Step(c);
 			return c;
 		}
-
-		public void StopAllCoroutines() { Host.routines.RemoveAll(c => c.owner == this); }
 	}
 
 	public class Coroutine
@@ -248,7 +234,7 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
@@ -256,11 +242,10 @@ namespace UnityEngine
 		[NonSerialized] Transform parentTransform;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+		public Transform parent { get { return parentTransform; } }
 		public Transform root { get { return parentTransform ? parentTransform.root : this; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public void SetParent(Transform p, bool worldPositionStays = true)
 		{
@@ -285,9 +270,7 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public void LookAt(Transform target) { LookAt(target.position); }

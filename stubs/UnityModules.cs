@@ -27,12 +27,11 @@ namespace UnityEngine
 		internal static void Reset() { timeScale = 1; deltaTime = unscaledDeltaTime = time = 0; frameCount = 0; }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return }
+	public enum KeyCode { None, Escape }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -72,7 +71,6 @@ namespace UnityEngine
 		public static List<string> History = new List<string>();
 
 		public static void Log(object message) { Write("" + message); }
-		public static void LogWarning(object message) { Write("Warning: " + message); }
 		public static void LogError(object message) { Write("Error: " + message); }
 
 		static void Write(string line)
@@ -87,14 +85,10 @@ namespace UnityEngine
 		static Dictionary<string, object> prefs = new Dictionary<string, object>();
 
 		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void DeleteKey(string key) { prefs.Remove(key); }
 		public static void DeleteAll() { prefs.Clear(); }
-		public static void Save() { }
 		public static void SetInt(string key, int value) { prefs[key] = value; }
-		public static void SetFloat(string key, float value) { prefs[key] = value; }
 		public static void SetString(string key, string value) { prefs[key] = value; }
 		public static int GetInt(string key, int defaultValue = 0) { return Get(key, defaultValue); }
-		public static float GetFloat(string key, float defaultValue = 0) { return Get(key, defaultValue); }
 		public static string GetString(string key, string defaultValue = "") { return Get(key, defaultValue); }
 
 		static T Get<T>(string key, T defaultValue)
@@ -248,8 +242,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60;
-
 		public static Camera main
 		{
 			get
@@ -263,7 +255,7 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 p)
 		{
-			float h = (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2) * 2;
+			float h = (float)Math.Tan(30 * Mathf.Deg2Rad) * 2;
 			Vector3 v = ScreenToViewportPoint(p);
 			Vector3 dir = new Vector3((v.x - 0.5f) * h * Screen.width / Screen.height, (v.y - 0.5f) * h, 1);
 			return new Ray(transform.position, transform.rotation * dir);
@@ -291,7 +283,6 @@ namespace UnityEngine
 	{
 		public Rect pixelInset;
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		public Texture2D texture;
 
 		public Rect GetScreenRect()
 		{

@@ -66,7 +66,7 @@ public class LevelTests
 		Play.Fresh();
 		PlayerPrefs.SetInt("SelTrain", 3);
 		TrainController train = Play.Level(1);
-		MoveTrain drive = train.TrainOnTrack.GetComponentInChildren<MoveTrain>();
+		MoveTrain drive = train.TrainOnTrack.GetComponentsInChildren<MoveTrain>()[0];
 		Assert.Equal(80, drive.power);
 		drive.GetComponent<Rigidbody>().AddRelativeTorque(100, 0, 0);
 		Assert.Equal(Vector3.zero, drive.GetComponent<Rigidbody>().angularVelocity);
@@ -139,11 +139,11 @@ public class LevelTests
 	{
 		Play.Fresh();
 		TrainController train = Play.Boarded();
-		SmoothMouseLook look = train.TrainOnTrack.GetComponentInChildren<SmoothMouseLook>();
+		SmoothMouseLook look = train.TrainOnTrack.GetComponentsInChildren<SmoothMouseLook>()[0];
 		look.offsetY = 10;
 		Host.Run(2);
 		Assert.Equal(85, look.rotationY);
-		Assert.Equal(360 - 85, look.transform.localEulerAngles.x, 0);
+		Assert.Equal(360 - 85, look.transform.localRotation.eulerAngles.x, 0);
 		Play.Tap(10, 10);
 		Assert.Equal(0, look.rotationY);
 		Assert.Equal(Quaternion.identity, look.transform.localRotation);
@@ -151,7 +151,7 @@ public class LevelTests
 		Host.Run(3);
 		Transform engine = TrainSelfControll.instance.engineRb.transform, cam = GameObject.Find("LookAtCamera").transform;
 		Assert.True(Vector3.Dot(cam.forward, (engine.position - cam.position).normalized) > 0.9999f);
-		SpeedNeedle needle = Object.FindObjectOfType<SpeedNeedle>();
+		SpeedNeedle needle = Play.One<SpeedNeedle>();
 		Assert.Equal(((int)TrainSelfControll.instance.CurSpeed).ToString(), needle.SpeedText.text);
 		Assert.Equal(270 * TrainSelfControll.instance.CurSpeed / 300, needle.rotValue, 1);
 	}
@@ -195,7 +195,7 @@ public class LevelTests
 		Play.Door(train);
 		Host.Run(1.1f);
 		Assert.False(train.UIControlles.activeSelf);
-		AccelLiver lever = train.TrainOnTrack.GetComponentInChildren<AccelLiver>();
+		AccelLiver lever = train.TrainOnTrack.GetComponentsInChildren<AccelLiver>()[0];
 		Assert.True(lever.enabled);
 		Play.Tap(900, 200, false);
 		Input.mousePosition = new Vector3(900, 350, 0);
@@ -243,7 +243,7 @@ public class LevelTests
 		Assert.NotSame(old, train.TrainOnTrack);
 		Assert.Equal(train.SavePoint.position, train.TrainOnTrack.transform.position);
 		Assert.Same(train.TrainOnTrack.GetComponent<TrainSelfControll>(), TrainSelfControll.instance);
-		Assert.Same(TrainSelfControll.instance, train.TrainOnTrack.GetComponentInChildren<MoveTrain>().Scont);
+		Assert.Same(TrainSelfControll.instance, train.TrainOnTrack.GetComponentsInChildren<MoveTrain>()[0].Scont);
 		Host.Run(2);
 		Assert.True(TrainSelfControll.instance.engineRb.transform.position.z > train.SavePoint.position.z + 5);
 		Assert.True(Host.RunUntil(() => train.StationsReached == 2, 30));

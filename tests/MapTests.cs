@@ -86,8 +86,8 @@ public class MapTests
 		Play.Fresh();
 		Play.Map().GotoLevl(1);
 		Host.Frame();
-		Image bar = Object.FindObjectOfType<Loading>().Bar;
-		Text tip = Object.FindObjectOfType<Loading>().infotext;
+		Image bar = Play.One<Loading>().Bar;
+		Text tip = Play.One<Loading>().infotext;
 		Assert.StartsWith("小贴士", tip.text);
 		Assert.True(Host.RunUntil(() => bar.fillAmount >= 1, 5));
 		Host.Frame();
@@ -101,6 +101,6 @@ public class MapTests
 		Loading.LevelToGO = "Level0";
 		Host.Load("Loading");
 		Host.Frame();
-		Assert.Equal("注:本关为教程", Object.FindObjectOfType<Loading>().infotext.text);
+		Assert.Equal("注:本关为教程", Play.One<Loading>().infotext.text);
 	}
 }

@@ -20,7 +20,7 @@ public static class Play
 	{
 		Host.Load("LevelSelection");
 		Host.Frame();
-		return Object.FindObjectOfType<LevelSelection>();
+		return One<LevelSelection>();
 	}
 
 	// Chooses the level on the map and waits through Loading until it has started.
@@ -59,6 +59,8 @@ public static class Play
 	}
 
 	public static bool Logged(string text) { return Debug.History.Any(l => l.Contains(text)); }
+
+	public static T One<T>() where T : Object { return (T)Object.FindObjectsOfType(typeof(T))[0]; }
 
 	public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 }

@@ -11,7 +11,7 @@ public class ScreenTests
 		TrainController train = Play.Level(1);
 		typeof(TrainController).GetMethod(how).Invoke(train, null);
 		Host.Frame();
-		return Object.FindObjectOfType<LevelFail>();
+		return Play.One<LevelFail>();
 	}
 
 	static LevelComplete Complete(int level, int xp)
@@ -20,7 +20,7 @@ public class ScreenTests
 		train.updateXP(xp);
 		train.LevelCompleted();
 		Host.Frame();
-		return Object.FindObjectOfType<LevelComplete>();
+		return Play.One<LevelComplete>();
 	}
 
 	[Fact]
@@ -32,7 +32,7 @@ public class ScreenTests
 		Assert.Equal("Level1", Application.loadedLevelName);
 		Assert.Equal("0:02", train.TimerText.text);
 		Host.Run(3, 1);
-		LevelFail fail = Object.FindObjectOfType<LevelFail>();
+		LevelFail fail = Play.One<LevelFail>();
 		Assert.Equal("时间到", fail.msg.text);
 		Assert.Equal("在时间用完之前到达目的地", fail.msg2.text);
 		Assert.True(Play.Logged("任务失败"));
@@ -72,7 +72,7 @@ public class ScreenTests
 		Host.Frame();
 		TrainController.instance.TimeOut();
 		Host.Frame();
-		Object.FindObjectOfType<LevelFail>().Retry();
+		Play.One<LevelFail>().Retry();
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.True(PlayerPrefs.HasKey("IsgameStarted"));
 	}
@@ -122,7 +122,7 @@ public class ScreenTests
 		Assert.Equal(3, TrainController.instance.LevelStars);
 		Assert.Equal(100, PlayerPrefs.GetInt("TotalMoney"));
 		Assert.True(PlayerPrefs.HasKey("IsgameStarted"));
-		Assert.Equal(": 100", Object.FindObjectOfType<LevelComplete>().RewardText.text);
+		Assert.Equal(": 100", Play.One<LevelComplete>().RewardText.text);
 	}
 
 	[Fact]

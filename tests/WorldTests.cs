@@ -15,7 +15,7 @@ public class WorldTests
 	public void LegacyCameraButtonCyclesViewsAndCamerasArePlaced()
 	{
 		Legacy();
-		CamFollow follow = Object.FindObjectOfType<CamFollow>();
+		CamFollow follow = Play.One<CamFollow>();
 		Host.Run(3.9f);
 		Assert.Equal(0, CamFollow.camview);
 		Assert.Equal(GameObject.Find("StartPos").transform.position, follow.transform.position);
@@ -81,7 +81,7 @@ public class WorldTests
 	{
 		Play.Fresh();
 		Play.Level(1);
-		Signal signal = Object.FindObjectOfType<Signal>();
+		Signal signal = Play.One<Signal>();
 		Assert.False(signal.RedLight.activeSelf);
 		signal.Stop();
 		Assert.True(signal.RedLight.activeSelf && signal.FineTrigger.activeSelf && !signal.GreenLight.activeSelf);
@@ -141,9 +141,9 @@ public class WorldTests
 		Host.Run(0.3f);
 		Assert.InRange(GameObject.Find("PromoFlip").transform.localScale.y, 0.3f, 0.7f);
 		Host.Run(1);
-		type1Script arrow = Object.FindObjectOfType<type1Script>();
+		type1Script arrow = Play.One<type1Script>();
 		Assert.Same(arrow.type1SpirteList[1], arrow.GetComponent<SpriteRenderer>().sprite);
-		Assert.Same(Object.FindObjectOfType<type4Script>().type4SpirteList[2], Play.Find<SpriteRenderer>("PromoIcon").sprite);
-		Assert.NotEqual(Vector3.zero, Object.FindObjectOfType<type3Script>().type3Spark1.transform.position);
+		Assert.Same(Play.One<type4Script>().type4SpirteList[2], Play.Find<SpriteRenderer>("PromoIcon").sprite);
+		Assert.NotEqual(Vector3.zero, Play.One<type3Script>().type3Spark1.transform.position);
 	}
 }
