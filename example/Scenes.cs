@@ -24,6 +24,7 @@ public static class Scenes
 		}
 		Host.Register("LevelComplete", LevelComplete);
 		Host.Register("LevelFail", LevelFail);
+		Host.Register("LegacyControls", LegacyControls);
 	}
 
 	public static GameObject Make(string name, Transform parent = null, bool active = true)
@@ -129,15 +130,15 @@ public static class Scenes
 		Add<RotateUI>("Wheel").speed = 3;
 	}
 
-	// A level: the trains on a straight track along +z, a station every StationGap metres from the start.
+	// A level: the trains at their start platform on a straight track along +z, then a station to reach every StationGap metres.
 	public static void Level(int level)
 	{
 		int stations = level == 0 ? 1 : Stops[level - 1];
-		float start = level == 0 ? -StationGap : 0;
 		GameObject canvas = Make("Canvas");
 		GameObject manager = Make("GameManager");
 		TrainController controller = manager.AddComponent<TrainController>();
 		manager.AddComponent<Timer>();
+		manager.AddComponent<TouchLook>();
 		controller.UIControlles = Make("UIControlles", canvas.transform);
 		controller.AccelSlider = Add<Slider>("AccelSlider", controller.UIControlles.transform);
 		controller.HUD = Make("HUD", canvas.transform);
@@ -152,27 +153,27 @@ public static class Scenes
 		foreach (string help in new[] { "AccelHelp", "SwipeHelp", "BrakeHelp", "TurnHelp", "CameraHelp", "DoorHelp1", "DoorHelp2", "HornXP", "SignalHelpr" })
 			typeof(TrainController).GetField(help).SetValue(controller, Help(help, canvas.transform));
 		controller.SavePoint = Make("SavePoint").transform;
-		controller.SavePoint.position = new Vector3(0, 0, start + StationGap / 2);
+		controller.SavePoint.position = new Vector3(0, 0, StationGap / 2);
 		controller.maxXP = MaxXP;
 		Fill(controller);
 		Make("Headlight").tag = "Light";
 		Add<AudioSource>("TrainSound").gameObject.AddComponent<TrainSound>();
 
 		GameObject trains = Make("PlayerTrains");
-		for (int i = 0; i < 4; i++) Train(i, trains.transform, start);
+		for (int i = 0; i < 4; i++) Train(i, trains.transform);
 		for (int s = 0; s < stations; s++)
 		{
 			Collider spot = Add<Collider>("Station" + s);
 			spot.isTrigger = true;
 			spot.radius = 3;
-			spot.transform.position = new Vector3(0, 0, StationGap * s);
+			spot.transform.position = new Vector3(0, 0, StationGap * (s + 1));
 			spot.gameObject.AddComponent<ParkingSpot>();
 			Add<TextMesh>("Sign", spot.transform).text = "S T O P";
 		}
 		Collider near = Add<Collider>("ApproachingDestination");
 		near.isTrigger = true;
 		near.radius = 3;
-		near.transform.position = new Vector3(0, 0, StationGap * (stations - 1) - 40);
+		near.transform.position = new Vector3(0, 0, StationGap * stations - 40);
 		near.gameObject.AddComponent<ApprochingDesti>().reaching = Label("ReachingText", canvas.transform, "You are Reaching the destination.");
 
 		Add<Camera>("LookAtCamera").gameObject.AddComponent<LookAt>().transform.position = new Vector3(10, 5, 0);
@@ -190,13 +191,12 @@ public static class Scenes
 	}
 
 	// A player train: engine, wheels, doors, the five view cameras, the station shot and the cab's lever and needle.
-	static void Train(int index, Transform parent, float z)
+	static void Train(int index, Transform parent)
 	{
 		GameObject train = Make("Train" + (index + 1), parent, false);
-		train.transform.position = new Vector3(0, 0, z);
 		TrainSelfControll self = train.AddComponent<TrainSelfControll>();
 		CamManager cams = train.AddComponent<CamManager>();
-		self.MaxSpeed = 80 + 20 * index;
+		self.MaxSpeed = 80 + 3 * index;
 		self.engineRb = Make("Engine", train.transform).AddComponent<Rigidbody>();
 		Add<Collider>("EngineCollider", self.engineRb.transform).radius = 2;
 		RailContact rails = self.engineRb.gameObject.AddComponent<RailContact>();
@@ -214,8 +214,9 @@ public static class Scenes
 			SmoothMouseLook look = Add<Camera>(view + "Camera", train.transform, view == CamView.FreeOrbit).gameObject.AddComponent<SmoothMouseLook>();
 			look.myView = view;
 			look.AutoReset = true;
+			look.sensitivity = 180;
 		}
-		cams.ActionCamera = Make("ActionCamera", train.transform, false);
+		cams.ActionCamera = Make("ActionCamera", train.transform);
 		cams.ActionCamAnim = new[] { cams.ActionCamera.AddComponent<CameraPathAnimator>() };
 		Add<AccelLiver>("AccelLiver", train.transform).enabled = false;
 		SpeedNeedle needle = Add<SpeedNeedle>("SpeedNeedle", train.transform);
@@ -263,7 +264,8 @@ public static class Scenes
 	public static void LegacyControls()
 	{
 		Make("Body_Main02").tag = "Playerbody";
-		foreach (string name in new[] { "Driverposition", "CrashCamera", "StartPos", "PickupChars", "SliderValue" }) Make(name);
+		foreach (string name in new[] { "Driverposition", "CrashCamera", "StartPos", "SliderValue" }) Make(name);
+		Add<PickupChars>("PickupChars").Speed = 1.5f;
 		GameObject.Find("CrashCamera").transform.position = new Vector3(0, 20, -20);
 		GameObject.Find("Driverposition").transform.position = new Vector3(0, 2, 1);
 		GameObject.Find("SliderValue").AddComponent<GUIText>();
@@ -272,6 +274,7 @@ public static class Scenes
 		follow.tag = "MainCamera";
 		follow.Camera2 = follow.gameObject;
 		follow.Camera1 = Add<Camera>("Camera1").gameObject;
+		follow.Camera1.tag = "MainCamera";
 		follow.Camera1.AddComponent<MouseorbitImproved>();
 		Fill(follow);
 		vSliderRam slider = Fill(Add<vSliderRam>("SpeedSlider"));

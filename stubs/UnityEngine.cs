@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's core: Object, GameObject, Component, Behaviour, MonoBehaviour and Transform,
 // with Unity's rules for what the game relies on (a destroyed object is false, Destroy at the end of the frame,
-// DontDestroyOnLoad, Instantiate copying a hierarchy, messages sent by name).
+// DontDestroyOnLoad, Instantiate copying a hierarchy, messages sent by name, a rotation that is not valid refused).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -237,10 +237,21 @@ namespace UnityEngine
 	public class Transform : Component
 	{
 		public Vector3 localPosition;
-		public Quaternion localRotation = Quaternion.identity;
+		Quaternion rotationSelf = Quaternion.identity;
 		public Vector3 localScale = Vector3.one;
 		[NonSerialized] Transform parentTransform;
 		[NonSerialized] internal List<Transform> children = new List<Transform>();
+
+		// The engine refuses a rotation that is not valid: it logs an error and keeps the one it had.
+		public Quaternion localRotation
+		{
+			get { return rotationSelf; }
+			set
+			{
+				if (float.IsFinite(value.x) && float.IsFinite(value.y) && float.IsFinite(value.z) && float.IsFinite(value.w)) rotationSelf = value;
+				else Debug.LogError("localRotation assign attempt for '" + name + "' is not valid");
+			}
+		}
 
 		public Transform parent { get { return parentTransform; } }
 		public Transform root { get { return parentTransform ? parentTransform.root : this; } }

@@ -26,16 +26,33 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void TutorialLevelHasItsOwnTimeAndStopAndShowsTheAcceleratorHint()
+	public void TutorialIsPlayedThroughItsDoorAndAcceleratorHelpsToTheEnd()
 	{
 		Play.Fresh(false);
-		Host.Load("Level0");
+		Play.Map().GotoLevl(0);
+		Host.Frame();
+		Assert.Equal("注:本关为教程", Play.One<Loading>().infotext.text);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Level0", 10));
 		Host.Frame();
 		TrainController train = TrainController.instance;
 		Assert.Equal(300, train.TotalTime);
 		Assert.Equal(1, train.TotalStations);
 		Assert.Same(train.Trains[0], train.TrainOnTrack);
 		Assert.True(TrainSelfControll.instance.AccelHint.activeSelf);
+		Assert.True(Host.RunUntil(() => train.DoorButton.activeSelf, 10) && train.DoorHelp1.activeSelf);
+		train.DoorButtonAction();
+		Assert.True(Host.RunUntil(() => train.DoorButton.activeSelf, 10) && train.DoorHelp2.activeSelf);
+		train.DoorButtonAction();
+		Host.Run(2.1f);
+		Assert.True(train.AccelHelp.activeSelf && train.UIControlles.activeSelf);
+		Assert.Equal(0, train.StationsReached);
+		train.AccelSlider.value = 1;
+		Host.Frame();
+		Assert.False(train.AccelHelp.activeSelf);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "LevelComplete", 30));
+		Host.Frame();
+		Assert.Equal(100, PlayerPrefs.GetInt("TotalMoney"));
+		Assert.True(PlayerPrefs.HasKey("IsgameStarted"));
 	}
 
 	[Fact]
@@ -64,7 +81,7 @@ public class LevelTests
 	public void TrainStaysFrozenUntilTheFirstPushAndLaterTrainsHaveMorePower()
 	{
 		Play.Fresh();
-		PlayerPrefs.SetInt("SelTrain", 3);
+		PlayerPrefs.SetInt("SelTrain", 4);
 		TrainController train = Play.Level(1);
 		MoveTrain drive = train.TrainOnTrack.GetComponentsInChildren<MoveTrain>()[0];
 		Assert.Equal(80, drive.power);
@@ -73,6 +90,8 @@ public class LevelTests
 		train.AccelSlider.value = 1;
 		Host.Frame();
 		Assert.Equal(RigidbodyConstraints.None, drive.GetComponent<Rigidbody>().constraints);
+		Host.Run(5);
+		Assert.Equal("89", train.SpeedText.text);
 	}
 
 	[Fact]
@@ -140,11 +159,16 @@ public class LevelTests
 		Play.Fresh();
 		TrainController train = Play.Boarded();
 		SmoothMouseLook look = train.TrainOnTrack.GetComponentsInChildren<SmoothMouseLook>()[0];
-		look.offsetY = 10;
+		Play.Tap(640, 400, false);
+		Input.mousePosition = new Vector3(704, 400, 0);
+		Host.Frame();
+		Assert.Equal(9, look.rotationX, 3);
+		Input.mousePosition = new Vector3(704, 1200, 0);
 		Host.Run(2);
 		Assert.Equal(85, look.rotationY);
 		Assert.Equal(360 - 85, look.transform.localRotation.eulerAngles.x, 0);
-		Play.Tap(10, 10);
+		Input.SetMouseButton(0, false);
+		Host.Frame();
 		Assert.Equal(0, look.rotationY);
 		Assert.Equal(Quaternion.identity, look.transform.localRotation);
 		train.AccelSlider.value = 0.5f;
@@ -157,13 +181,20 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void StationStopBoardsPassengersAndTheLastStationCompletesTheLevel()
+	public void OpeningBoardsAtTheStartThenStationStopsAndTheLastCompletesTheLevel()
 	{
 		Play.Fresh();
-		TrainController train = Play.Level(1);
-		Assert.True(train.inAction && train.Breaking);
+		TrainController train = Play.Level(3);
 		Assert.True(train.CManager.ActionCamera.activeSelf && train.CManager.ActionCamAnim[0].isPlaying);
-		Assert.False(train.HUD.activeSelf);
+		Assert.False(train.HUD.activeSelf || train.UIControlles.activeSelf);
+		Play.Door(train);
+		Play.Door(train);
+		Host.Run(1.1f);
+		Assert.True(train.UIControlles.activeSelf && !Play.Logged("还有更多的乘客在等待"));
+		Assert.Equal(0, train.StationsReached);
+		train.AccelSlider.value = 1;
+		Assert.True(Host.RunUntil(() => train.StationsReached == 1, 30));
+		Assert.True(train.inAction && train.Breaking && train.CManager.ActionCamera.activeSelf);
 		Play.Door(train);
 		Assert.Same(train.DoorSprites[0], train.DoorButton.GetComponent<Image>().sprite);
 		Assert.False(TrainSelfControll.instance.Doors[0].activeSelf);
@@ -179,7 +210,7 @@ public class LevelTests
 		Host.Frame();
 		Assert.Equal(0, TrainSelfControll.instance.CurSpeed);
 		Host.Run(4.8f);
-		Assert.Equal("Level1", Application.loadedLevelName);
+		Assert.Equal("Level3", Application.loadedLevelName);
 		Host.Run(0.2f);
 		Assert.Equal("LevelComplete", Application.loadedLevelName);
 		Assert.False(Play.Logged("Error"));
@@ -219,6 +250,7 @@ public class LevelTests
 		Host.Frame();
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(train.PausePanel.activeSelf);
+		Assert.False(float.IsNaN(Play.One<SpeedNeedle>().transform.localRotation.w));
 		train.RestartLevel();
 		Assert.Equal("Level1", Application.loadedLevelName);
 		Assert.NotSame(train, TrainController.instance);
@@ -245,7 +277,8 @@ public class LevelTests
 		Assert.Same(train.TrainOnTrack.GetComponent<TrainSelfControll>(), TrainSelfControll.instance);
 		Assert.Same(TrainSelfControll.instance, train.TrainOnTrack.GetComponentsInChildren<MoveTrain>()[0].Scont);
 		Host.Run(2);
+		Assert.False(train.CManager.ActionCamera.activeSelf);
 		Assert.True(TrainSelfControll.instance.engineRb.transform.position.z > train.SavePoint.position.z + 5);
-		Assert.True(Host.RunUntil(() => train.StationsReached == 2, 30));
+		Assert.True(Host.RunUntil(() => train.StationsReached == 1, 30));
 	}
 }

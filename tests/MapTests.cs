@@ -60,6 +60,12 @@ public class MapTests
 		Host.Frame();
 		Assert.Equal("Loading", Application.loadedLevelName);
 		Assert.Equal("Level7", Loading.LevelToGO);
+		PlayerPrefs.SetInt("LevelsUnlocked", 21);
+		map = Play.Map();
+		Assert.StartsWith("第20关", map.Objective.GetComponent<ObjectivePopUp>().ObjectiveText.text);
+		Host.Run(2.5f);
+		Assert.True(map.AllLevels[19].GetComponent<LevelButton>().unLocked);
+		Assert.Equal(map.PathtoGo[2].position, map.Train.transform.position);
 	}
 
 	[Fact]
@@ -92,15 +98,5 @@ public class MapTests
 		Assert.True(Host.RunUntil(() => bar.fillAmount >= 1, 5));
 		Host.Frame();
 		Assert.Equal("Level1", Application.loadedLevelName);
-	}
-
-	[Fact]
-	public void LoadingOnAFirstRunShowsTheTutorialNote()
-	{
-		Play.Fresh(false);
-		Loading.LevelToGO = "Level0";
-		Host.Load("Loading");
-		Host.Frame();
-		Assert.Equal("注:本关为教程", Play.One<Loading>().infotext.text);
 	}
 }

@@ -112,20 +112,6 @@ public class ScreenTests
 	}
 
 	[Fact]
-	public void TutorialCompletionGivesAHundredAndMarksTheGameStarted()
-	{
-		Play.Fresh(false);
-		Host.Load("Level0");
-		Host.Frame();
-		TrainController.instance.LevelCompleted();
-		Host.Frame();
-		Assert.Equal(3, TrainController.instance.LevelStars);
-		Assert.Equal(100, PlayerPrefs.GetInt("TotalMoney"));
-		Assert.True(PlayerPrefs.HasKey("IsgameStarted"));
-		Assert.Equal(": 100", Play.One<LevelComplete>().RewardText.text);
-	}
-
-	[Fact]
 	public void LevelCompleteButtons()
 	{
 		Play.Fresh();

@@ -7,8 +7,7 @@ public class WorldTests
 	static void Legacy()
 	{
 		Play.Fresh();
-		Host.Register("Legacy", Scenes.LegacyControls);
-		Host.Load("Legacy");
+		Host.Load("LegacyControls");
 	}
 
 	[Fact]
@@ -18,9 +17,11 @@ public class WorldTests
 		CamFollow follow = Play.One<CamFollow>();
 		Host.Run(3.9f);
 		Assert.Equal(0, CamFollow.camview);
+		Assert.True(GameObject.Find("PickupChars").transform.position.z > 5);
 		Assert.Equal(GameObject.Find("StartPos").transform.position, follow.transform.position);
 		Host.Run(0.2f);
 		Assert.Equal(1, CamFollow.camview);
+		Assert.Null(GameObject.Find("PickupChars"));
 		Assert.True(follow.Buttons.activeSelf && follow.Camera1.GetComponent<MouseorbitImproved>().enabled);
 		Play.Tap(1180, 600);
 		Assert.Equal(2, CamFollow.camview);
@@ -35,6 +36,7 @@ public class WorldTests
 		CamFollow.camview = 6;
 		Host.Frame();
 		Assert.Equal(GameObject.Find("CrashCamera").transform.position, follow.transform.position);
+		Assert.False(Play.Logged("Error"));
 	}
 
 	[Fact]
@@ -48,11 +50,13 @@ public class WorldTests
 		Host.Run(0.05f);
 		Assert.Equal(81, vSliderRam.TrainSpeedValue);
 		Input.touches.Clear();
+		Host.Run(4);
 		Play.Tap(1100, 100, false);
 		Assert.True(Play.Logged("PlayClipAtPoint: BRAKE"));
 		Host.Run(2);
 		Assert.True(vSliderRam.isBraking);
 		Assert.True(vSliderRam.TrainSpeedValue < 10);
+		Assert.False(Play.Logged("Error"));
 	}
 
 	[Fact]
@@ -98,8 +102,8 @@ public class WorldTests
 	[Fact]
 	public void FadesAndTheDestinationFlash()
 	{
-		Play.Fresh();
-		TrainController train = Play.Level(1);
+		Play.Fresh(false);
+		TrainController train = Play.Level(0);
 		Image fader = SceneFader.instance.Fader;
 		Host.Run(0.4f);
 		Assert.Equal(0.5f, fader.color.a, 1);
@@ -113,7 +117,7 @@ public class WorldTests
 		Assert.True(Host.RunUntil(() => train.UIControlles.activeSelf, 3));
 		train.AccelSlider.value = 1;
 		Assert.True(Host.RunUntil(() => reaching.color.a == 1, 10));
-		Assert.True(TrainSelfControll.instance.engineRb.transform.position.z > 60);
+		Assert.True(TrainSelfControll.instance.engineRb.transform.position.z > 100);
 		Host.Run(0.75f);
 		Assert.Equal(0, reaching.color.a);
 	}

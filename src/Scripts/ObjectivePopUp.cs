@@ -16,6 +16,7 @@ public class ObjectivePopUp : MonoBehaviour
 	public void ShowObjective(int level)
 	{
 		instance = this;
+		level = Mathf.Min(level, TotalTime.Length);
 		ObjectiveText.text = "第" + level + "关: 在" + TotalTime[level - 1] + "秒内停靠" + TotalStops[level - 1] + "个站台";
 	}
 }

@@ -12,6 +12,18 @@ public class CamManager : MonoBehaviour
 		instance = this;
 	}
 
+	// The opening: a train that starts with its action camera on boards at its start platform, as at a stop.
+	void Start()
+	{
+		if (ActionCamera.activeSelf)
+		{
+			gameObject.BroadcastMessage("FreezTrain");
+			ActionCamAnim[0].Seek(0);
+			ActionCamAnim[0].Play();
+			PickupAction();
+		}
+	}
+
 	public void SetCam()
 	{
 		foreach (SmoothMouseLook cam in GetComponentsInChildren<SmoothMouseLook>(true))
