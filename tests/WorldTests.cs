@@ -44,11 +44,18 @@ public class WorldTests
 	{
 		Legacy();
 		Host.Frame();
-		Input.touches.Add(new Touch { position = new Vector2(100, 100) });
+		Input.touches.Add(new Touch { fingerId = 1, position = new Vector2(600, 400) });
+		Input.touches.Add(new Touch { fingerId = 2, position = new Vector2(100, 100) });
 		Host.Frame();
-		Input.touches[0] = new Touch { position = new Vector2(100, 300) };
+		Input.touches[1] = new Touch { fingerId = 2, position = new Vector2(100, 300) };
 		Host.Run(0.05f);
 		Assert.Equal(81, vSliderRam.TrainSpeedValue);
+		Input.touches[1] = new Touch { fingerId = 2, position = new Vector2(100, 700) };
+		Host.Frame();
+		Input.touches.RemoveAt(0);
+		Host.Frame();
+		Assert.False(Play.Logged("Error"));
+		Assert.Equal(100, vSliderRam.TrainSpeedValue);
 		Input.touches.Clear();
 		Host.Run(4);
 		Play.Tap(1100, 100, false);

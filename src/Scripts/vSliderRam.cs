@@ -113,7 +113,7 @@ public class vSliderRam : MonoBehaviour
 				if (r.Contains(touch.position))
 				{
 					canMove = true;
-					touchid = i;
+					touchid = touch.fingerId;
 				}
 
                 Rect r1 = ZoomSliderTempBg.GetScreenRect();
@@ -121,13 +121,13 @@ public class vSliderRam : MonoBehaviour
 
                 if (r1.Contains(touch1.position))
                 {
-                    touchid = i;
+                    touchid = touch1.fingerId;
                 }
 				
-				if(canMove)
+				if(canMove && touch.fingerId == touchid)
 				{
-					moveThumb(new Vector2(Input.GetTouch(touchid).position.x/Screen.width , Input.GetTouch(touchid).position.y/Screen.height));
-					if(Input.GetTouch(touchid).phase == TouchPhase.Ended){
+					moveThumb(new Vector2(touch.position.x/Screen.width , touch.position.y/Screen.height));
+					if(touch.phase == TouchPhase.Ended){
 						canMove = false;
 					}
 				}
