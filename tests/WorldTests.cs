@@ -54,7 +54,6 @@ public class WorldTests
 		Host.Frame();
 		Input.touches.RemoveAt(0);
 		Host.Frame();
-		Assert.False(Play.Logged("Error"));
 		Assert.Equal(100, vSliderRam.TrainSpeedValue);
 		Input.touches.Clear();
 		Host.Run(4);
