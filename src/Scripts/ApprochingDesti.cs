@@ -29,7 +29,7 @@ public class ApprochingDesti : MonoBehaviour
 
     void OnTriggerEnter(Collider col)
     {
-        if (col.GetComponent<Collider>().name == "EngineCollider")
+        if (col.name == "EngineCollider")
         {
             print("near to destination");
             temp = reaching.color;

@@ -115,11 +115,11 @@ public class LevelComplete : MonoBehaviour
             if (starsCollected >= 3)
                 Money[curLevel - 1] = Money[curLevel - 1];
             if (starsCollected == 2)
-                Money[curLevel - 1] = (int)((float)Money[curLevel - 1] * 0.75f);
+                Money[curLevel - 1] = (int)(Money[curLevel - 1] * 0.75f);
             if (starsCollected == 1)
-                Money[curLevel - 1] = (int)((float)Money[curLevel - 1] * 0.5f);
+                Money[curLevel - 1] = (int)(Money[curLevel - 1] * 0.5f);
             if (starsCollected == 0)
-                Money[curLevel - 1] = (int)((float)Money[curLevel - 1] * (1.0f / 3.0f));
+                Money[curLevel - 1] = (int)(Money[curLevel - 1] * (1.0f / 3.0f));
 
             PlayerPrefs.SetInt("TotalMoney", PlayerPrefs.GetInt("TotalMoney") + Money[curLevel - 1]);
 
@@ -132,7 +132,7 @@ public class LevelComplete : MonoBehaviour
             }
             PlayerPrefsX.SetIntArray("StarsSaved", StarsArray);
 
-            XPText.text = ": " + (int)XP;
+            XPText.text = ": " + XP;
             RewardText.text = ": " + Money[curLevel - 1];
         }
 

@@ -23,7 +23,7 @@ public class type1Script : MonoBehaviour
 
     public void changeTexture()
     {
-        (transform).gameObject.GetComponent<SpriteRenderer>().sprite = type1SpirteList[textureCount];
+        GetComponent<SpriteRenderer>().sprite = type1SpirteList[textureCount];
         if (textureCount < 3)
         {
             textureCount++;

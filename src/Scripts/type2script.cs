@@ -22,14 +22,14 @@ public class type2script : MonoBehaviour
     public void scaleIn()
     {
         Invoke("scaleOut", flipSpeed);
-        iTween.ScaleTo((transform).gameObject, iTween.Hash("y", 1, "time", 0.5f, "easetype", iTween.EaseType.linear));
+        iTween.ScaleTo(gameObject, iTween.Hash("y", 1, "time", 0.5f, "easetype", iTween.EaseType.linear));
 
     }
 
     public void scaleOut()
     {
         Invoke("scaleIn", flipSpeed);
-        iTween.ScaleTo((transform).gameObject, iTween.Hash("y", 0f, "time", 0.5f, "easetype", iTween.EaseType.linear));
+        iTween.ScaleTo(gameObject, iTween.Hash("y", 0f, "time", 0.5f, "easetype", iTween.EaseType.linear));
 
     }
 

@@ -12,8 +12,8 @@ public class type3Script : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-        posX = (transform).position.x;
-        posY = (transform).position.y - 0.9f;
+        posX = transform.position.x;
+        posY = transform.position.y - 0.9f;
         print("pos::" + posX + "::" + posY);
         scaleOut();
         sparkMoveSpeed = 1;

@@ -15,7 +15,7 @@ public class type4Script : MonoBehaviour
 
     public void changeTexture()
     {
-        (transform).gameObject.GetComponent<SpriteRenderer>().sprite = type4SpirteList[textureCount];
+        GetComponent<SpriteRenderer>().sprite = type4SpirteList[textureCount];
         if (textureCount < 4)
         {
             textureCount++;

@@ -101,7 +101,6 @@ public class vSliderRam : MonoBehaviour
             isBraking = false;
         }
 		
-		int totalTouches = Input.touchCount; //number of touches on the screen
 		
 		if (Input.touchCount> 0)
         {
@@ -117,11 +116,10 @@ public class vSliderRam : MonoBehaviour
 				}
 
                 Rect r1 = ZoomSliderTempBg.GetScreenRect();
-                Touch touch1 = Input.GetTouch(i);
 
-                if (r1.Contains(touch1.position))
+                if (r1.Contains(touch.position))
                 {
-                    touchid = touch1.fingerId;
+                    touchid = touch.fingerId;
                 }
 				
 				if(canMove && touch.fingerId == touchid)

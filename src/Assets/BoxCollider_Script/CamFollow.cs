@@ -68,8 +68,6 @@ public class CamFollow : MonoBehaviour {
 		if(Input.GetMouseButtonDown(0)){
 			clickcontrol(Input.mousePosition);
 		}
-		Vector3 toAngle;
-		toAngle = new Vector3 (Player1.transform.position.x + change,Player1.transform.position.y + 5f,Player1.transform.position.z + 8f);
 		if (camview == 0) {
 
 			DriverView.enabled=false;
