@@ -50,8 +50,8 @@ public class CamFollow : MonoBehaviour {
 		StartPos = GameObject.Find ("StartPos");
 		Body = GameObject.Find ("Body_Main02");
 		StartCamera = true;
-		GuiTextureSizer(BlackImage, 1280, 800);
-		GuiTextureSizer(DriverView, 1280, 800);
+		GuiTextureSizer(BlackImage, buildTexPageWidth, buildTexPageHeight);
+		GuiTextureSizer(DriverView, buildTexPageWidth, buildTexPageHeight);
 		DriverView.enabled = false;
 		BlackImage.enabled = false;
 		Buttons.gameObject.SetActive (false);

@@ -21,7 +21,7 @@ public class MoveTrain : MonoBehaviour {
 	power = 80;
 	if (PlayerPrefs.GetInt ("SelTrain") < 3) {
 			power=40;
-			Debug.Log("Power"+40);
+			Debug.Log("Power"+power);
 		}
 		if (!isCustomAI) {
 			Controller = GameObject.Find ("GameManager").GetComponent<TrainController> ();

@@ -372,11 +372,11 @@ public class TrainController: MonoBehaviour
 	{
 		if(Time.timeScale>0)
 		{
-			if((int)CurCamView<4)
+			if(CurCamView<CamView.TopView)
 				CurCamView=CurCamView+1;
 			else
 				CurCamView=CamView.EndCam;
-			if((int)CurCamView<4)
+			if(CurCamView<CamView.TopView)
 				CamBtn.sprite =allCamSprites[((int)CurCamView)+1];
 			else
 				CamBtn.sprite =allCamSprites[0];
