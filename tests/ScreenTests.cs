@@ -125,10 +125,10 @@ public class ScreenTests
 		Assert.True(Play.Logged("ShareLevelCompleteNormal"));
 		done.UnlockALlTrains();
 		Assert.Equal(InAppPurchaseManager.allSkus[7], GoogleIAB.asked.Last());
-		bool video = TrainController.showAddType;
+		bool video = TrainController.showAdType;
 		done.ShowAd();
 		done.ShowAd();
-		Assert.Equal(video, TrainController.showAddType);
+		Assert.Equal(video, TrainController.showAdType);
 		Assert.True(Play.Logged("runActions 2 2") && Play.Logged("Advertisement: Show video"));
 		done.NextLevel();
 		Assert.Equal("TrainSelection", Application.loadedLevelName);

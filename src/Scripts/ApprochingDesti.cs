@@ -4,14 +4,14 @@ using UnityEngine.UI;
 public class ApprochingDesti : MonoBehaviour
 {
     public Text reaching;
-    private Color temp;
+    private Color color;
 
 	// Use this for initialization
 	void Start ()
     {
-        temp = reaching.color;
-        temp.a = 0;
-        reaching.color = temp;
+        color = reaching.color;
+        color.a = 0;
+        reaching.color = color;
 
         if (reaching.text == "You are Reaching the destination.")
         {
@@ -32,9 +32,9 @@ public class ApprochingDesti : MonoBehaviour
         if (col.name == "EngineCollider")
         {
             print("near to destination");
-            temp = reaching.color;
-            temp.a = 1;
-            reaching.color = temp;
+            color = reaching.color;
+            color.a = 1;
+            reaching.color = color;
 
             Invoke("fadeout",0.7f);
         }
@@ -42,8 +42,8 @@ public class ApprochingDesti : MonoBehaviour
 
     void fadeout()
     {
-        temp = reaching.color;
-        temp.a = 0;
-        reaching.color = temp;
+        color = reaching.color;
+        color.a = 0;
+        reaching.color = color;
     }
 }

@@ -43,7 +43,7 @@ public class LevelComplete : MonoBehaviour
         if (gameConfigs.mee)
         {
 
-            if (!TrainController.showAddType)
+            if (!TrainController.showAdType)
             {
                 gameConfigs.mee.runActions(gameConfigs.LEVELFAIL_page, 2);
             }
@@ -53,7 +53,7 @@ public class LevelComplete : MonoBehaviour
                 Advertisement.Show("video", null);
             }
 
-            TrainController.showAddType = !TrainController.showAddType;
+            TrainController.showAdType = !TrainController.showAdType;
         }
 
 

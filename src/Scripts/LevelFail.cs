@@ -53,14 +53,14 @@ public class LevelFail : MonoBehaviour
         msg.text = AllMsgs[(int)TrainController.instance.failTyepe];
         msg2.text = msgs2[(int)TrainController.instance.failTyepe];
 
-        foreach (var go in Object.FindObjectsOfType(typeof(Text)) as Text[])
+        foreach (var txt in Object.FindObjectsOfType(typeof(Text)) as Text[])
         {
-            if (go.text == "Level Failed")
+            if (txt.text == "Level Failed")
             {
-                go.text = "任务失败";
+                txt.text = "任务失败";
             }
 
-            Debug.Log("sprite name ------------" + go.text);
+            Debug.Log("sprite name ------------" + txt.text);
 
         }
 

@@ -2,21 +2,21 @@ using UnityEngine;
 
 public class LookAt : MonoBehaviour
 {
-    Transform Traget;
+    Transform Target;
     void Start()
     {
-        Traget = TrainController.instance.Scon.engineRb.transform;
+        Target = TrainController.instance.Scon.engineRb.transform;
     }
 
     void Update()
     {
-        if (Traget)
+        if (Target)
         {
-            transform.LookAt(Traget);
+            transform.LookAt(Target);
         }
         else
         {
-            Traget = TrainController.instance.Scon.engineRb.transform;
+            Target = TrainController.instance.Scon.engineRb.transform;
         }
     }
 }

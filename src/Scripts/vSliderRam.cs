@@ -9,7 +9,7 @@ public class vSliderRam : MonoBehaviour
 
     Vector2 ThumbPos;
 
-	private  Rect BounderyRect = new Rect(); 
+	private  Rect BoundaryRect = new Rect(); 
 	private float minY, maxY;
 	
 	bool canMove;
@@ -51,7 +51,7 @@ public class vSliderRam : MonoBehaviour
 
         SliderThumb.pixelInset = new Rect(0, 0, Screen.width * 140 / 1280, Screen.height * 88 / 800);
         BrakeBtn.pixelInset = new Rect(0, 0, Screen.width * 88 / 1280, Screen.height * 88 / 800);
-        BounderyRect = SliderBG.GetScreenRect();
+        BoundaryRect = SliderBG.GetScreenRect();
 		minY = 	SliderBG.GetScreenRect().yMin/ Screen.height;
 		maxY =  (SliderBG.GetScreenRect().yMax/ Screen.height)-(SliderThumb.GetScreenRect().yMax-SliderThumb.GetScreenRect().yMin) /Screen.height;
         Debug.Log(minY);
@@ -60,7 +60,7 @@ public class vSliderRam : MonoBehaviour
     }
 
 
-    void CanBrakeSound1()
+    void AllowBrakeSound()
     {
         CanBrakeSound = true;
     }
@@ -78,7 +78,7 @@ public class vSliderRam : MonoBehaviour
             {
                 CanBrakeSound = false;
                 AudioSource.PlayClipAtPoint(Resources.Load("BRAKE") as AudioClip, Camera.main.transform.position);
-                Invoke("CanBrakeSound1", 6);
+                Invoke("AllowBrakeSound", 6);
             }
         }
 

@@ -221,9 +221,9 @@ public class CamFollow : MonoBehaviour {
 	
 	
 	
-	void GuiTextureSizer(GUITexture guitextureName,float textureWidth, float textureHeight)
+	void GuiTextureSizer(GUITexture guiTexture,float textureWidth, float textureHeight)
 	{
-		guitextureName.pixelInset =
+		guiTexture.pixelInset =
 			new Rect(0.0f,//Horizontal position
 			         0.0f,//Vertical position
 			         Screen.width * (textureWidth/buildTexPageWidth),//Width

@@ -72,14 +72,14 @@ public class TrainController: MonoBehaviour
 	public GameObject HornXP;
 	public GameObject SignalHelpr;
 
-	private GameObject TrainsPaarent;
+	private GameObject TrainsParent;
 	public Sprite[] DoorSprites;
 	private int SelTrain;
 	public  GameObject SavePannel; 
 	public  Transform SavePoint; 
 	private GameObject BackUpTrain; 
 	public bool GameStarted;
-	public static bool showAddType ;
+	public static bool showAdType ;
 
 	private bool Trainfreezed=true;
 	void Awake ()
@@ -88,14 +88,14 @@ public class TrainController: MonoBehaviour
 		{
 			PlusButtonsAPIExample.mee.HideButtons();
 		}
-		if(gameConfigs.mee && showAddType==false)
+		if(gameConfigs.mee && showAdType==false)
 			gameConfigs.mee.runActions(gameConfigs.INGAME_page, 2);
 		UIControlles.SetActive(false);
-		TrainsPaarent = GameObject.Find("PlayerTrains");
-		Trains = new GameObject[TrainsPaarent.transform.childCount];
+		TrainsParent = GameObject.Find("PlayerTrains");
+		Trains = new GameObject[TrainsParent.transform.childCount];
 		for(int i=0;i<Trains.Length;i++)
 		{
-			Trains[i]=TrainsPaarent.transform.GetChild(i).gameObject;
+			Trains[i]=TrainsParent.transform.GetChild(i).gameObject;
 		}
 		if(BGSoundManager.instance)
 			BGSoundManager.instance.Sources[0].Stop();
