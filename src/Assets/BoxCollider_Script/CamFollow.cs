@@ -18,7 +18,6 @@ public class CamFollow : MonoBehaviour {
 	public GUITexture BlackImage;
 	public GUITexture DriverView;
 	public GameObject Buttons;
-	float change;
 	public static int previouscam;
 	GameObject Driver;
 	GameObject Camchange;
